@@ -168,5 +168,9 @@ public class Missions : MonoBehaviour {
 		}
 	}
 	void DeActiveUIlable(){
+		// Hides the label and readies it for the next message.
+		missionTextMesh.gameObject.SetActive (false);
+		missionTextMesh.text = string.Empty;
+		l = 0;
 	}
 }

@@ -91,6 +91,7 @@ public class TimeController : MonoBehaviour {
 		Chartboost.cacheInterstitial (CBLocation.Default);
 		// These statics outlive scene loads, so every level start resets them here.
 		conversionCounter = 1;
+		buttonEnabling = 1;
 				controlltilt = false;
 				controllbutton = false;
 						controllsteer = false;
@@ -291,6 +292,12 @@ public class TimeController : MonoBehaviour {
 		carsteer.SetActive(true);
 		yield return new WaitForSeconds(0.1f);
 		carbutton.SetActive(true);}
+	// The crane is fixed: the level is complete, and success shows as robotLoading's does.
+	IEnumerator fixcran()
+	{
+		levelCompl = true;
+		return Delay(2f);
+	}
 	IEnumerator Delay(float t)
 		{
 				yield return new WaitForSeconds(t);

@@ -74,6 +74,8 @@ public class robotLoading : MonoBehaviour
 		robotCamCounter = 1;
 		TimeController.conversionCounter = 1;
 		JoystickEvent.conversionCounter = 1;
+		CarLoading.truckPauseCounter = 1;
+		CarLoading.carCamCounter = 1;
 	}
 	// Update is called once per frame
 	void Update ()
@@ -153,9 +155,9 @@ public class robotLoading : MonoBehaviour
 			leftArm.SetActive(false);
 			rightArm.SetActive(false);
 
-			// Levels 3, 5, 7, 8, 10, 12, 13 and 15 end with the success dialog. Levels 6, 11 and
-			// 16 hand over to the truck. Other levels do neither.
-			if (Application.loadedLevel == 3 || Application.loadedLevel == 5 || Application.loadedLevel == 7 || Application.loadedLevel == 8 || Application.loadedLevel == 10 || Application.loadedLevel == 12 || Application.loadedLevel == 13 || Application.loadedLevel == 15) {
+			// Levels 3, 5, 7, 8, 10, 12, 13, 15 and 17 end with the success dialog. Levels 6, 11
+			// and 16 hand over to the truck. Other levels do neither.
+			if (Application.loadedLevel == 3 || Application.loadedLevel == 5 || Application.loadedLevel == 7 || Application.loadedLevel == 8 || Application.loadedLevel == 10 || Application.loadedLevel == 12 || Application.loadedLevel == 13 || Application.loadedLevel == 15 || Application.loadedLevel == 17) {
 
 				// Started by name, so the string must match the method name exactly.
 				StartCoroutine ("showSuccessDailog");
