@@ -142,7 +142,7 @@ public class Host
 		{
 			Runner.Call (script, name[1], method.GetParameters ().Select ((p, i) => Convert.ChangeType (args[i], p.ParameterType, CultureInfo.InvariantCulture)).ToArray ());
 		}
-		catch (FormatException)
+		catch (SystemException)
 		{
 			return "not an argument of " + name[1] + ": " + args[0];
 		}

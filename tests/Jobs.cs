@@ -4,8 +4,8 @@ using Xunit;
 
 [assembly: CollectionBehavior (DisableTestParallelization = true)]
 
-// One test a job of shared/DESIGN.md, each played through the example host.
-public class Jobs
+// The steps that several tests take through the example host.
+public static class Play
 {
 	// A level scene whose mission dialog has been tapped: the clock runs.
 	public static Host Started (int scene, bool android = false)
@@ -27,7 +27,11 @@ public class Jobs
 	{
 		return host[name].GetComponent<TextMesh> ().text;
 	}
+}
 
+// One test a job of shared/DESIGN.md, each played through the example host.
+public class Jobs
+{
 	[Fact]
 	public void LevelSelectionOpensWithSavedProgress ()
 	{
@@ -81,7 +85,7 @@ public class Jobs
 		var host = new Host ();
 		host.Run ("load 3");
 		Assert.Contains ("(sound) clip on Missions (x3)", host.Run ("wait 0.3"));
-		Assert.Equal ("Our", Text (host, "mission"));
+		Assert.Equal ("Our", Play.Text (host, "mission"));
 	}
 
 	[Fact]
@@ -95,7 +99,7 @@ public class Jobs
 		Assert.False (host["mission"].activeSelf);
 		host.Run ("call Missions.StartMissionMessage");
 		host.Run ("wait 4.2");
-		Assert.Equal ("Criminal is Breaking Out his Gang Members", Text (host, "mission"));
+		Assert.Equal ("Criminal is Breaking Out his Gang Members", Play.Text (host, "mission"));
 		host.Run ("wait 5");
 		Assert.False (host["mission"].activeSelf);
 	}
@@ -103,16 +107,16 @@ public class Jobs
 	[Fact]
 	public void TheClockCountsDownAndTheCashShowsTheReward ()
 	{
-		var host = Started (4);
+		var host = Play.Started (4);
 		host.Run ("wait 10");
-		Assert.Equal ("189 / 200", Text (host, "timegame"));
-		Assert.Equal ("500$", Text (host, "cash"));
+		Assert.Equal ("189 / 200", Play.Text (host, "timegame"));
+		Assert.Equal ("500$", Play.Text (host, "cash"));
 	}
 
 	[Fact]
 	public void PauseHidesTheControlsAndFreezesTimeUntilResume ()
 	{
-		var host = Started (3);
+		var host = Play.Started (3);
 		Assert.Contains ("(ad) Chartboost: show an interstitial at Default", host.Run ("click pause"));
 		Assert.True (host["paused"].activeSelf && host["allBG"].activeSelf);
 		Assert.False (host["carBtn"].activeSelf || host["joyStick1"].activeSelf);
@@ -126,7 +130,7 @@ public class Jobs
 	[Fact]
 	public void SettingsRevealTheChoicesAndAChoiceSetsItsFlag ()
 	{
-		var host = Started (3);
+		var host = Play.Started (3);
 		host.Run ("click settings");
 		host.Run ("wait 0.1");
 		Assert.True (host["cartilt"].activeSelf);
@@ -144,7 +148,7 @@ public class Jobs
 	[Fact]
 	public void TheRobotTurnsIntoTheCarOfItsStageAndBack ()
 	{
-		var host = Started (3);
+		var host = Play.Started (3);
 		host.Run ("click carBtn");
 		Assert.True (host["whiteCar"].activeSelf && host["robootBtn"].activeSelf && host["carcontrol"].activeSelf);
 		Assert.False (host["whiteRoboot"].activeSelf || host["carCam"].activeSelf);
@@ -164,7 +168,7 @@ public class Jobs
 	[Fact]
 	public void TheFirstRobotLoadedSwitchesToStageTwo ()
 	{
-		var host = Started (3);
+		var host = Play.Started (3);
 		Assert.DoesNotContain ("error", host.Run ("touch whiteRoboot des1Cube"));
 		Assert.Equal (2, TimeController.conversionCounter);
 		Assert.True (host["yellowRoboot"].activeSelf && host["joyStick2"].activeSelf && host["tempWhiteLimo"].activeSelf && host["des2"].activeSelf);
@@ -178,8 +182,8 @@ public class Jobs
 	[Fact]
 	public void TheSecondRobotLoadedEndsTheLevelTwoSecondsLater ()
 	{
-		var host = Started (3);
-		LoadBothRobots (host);
+		var host = Play.Started (3);
+		Play.LoadBothRobots (host);
 		host.Run ("wait 1.9");
 		Assert.False (host["success"].activeSelf);
 		host.Run ("wait 0.1");
@@ -189,8 +193,8 @@ public class Jobs
 	[Fact]
 	public void TheSecondRobotLoadedStartsTheTruckStage ()
 	{
-		var host = Started (6);
-		LoadBothRobots (host);
+		var host = Play.Started (6);
+		Play.LoadBothRobots (host);
 		Assert.Equal (2, CarLoading.truckPauseCounter);
 		Assert.True (host["loadedTruck"].activeSelf && host["loadedTruckCam"].activeSelf && host["truckControlls"].activeSelf && host["truckDes"].activeSelf);
 		host.Run ("wait 2");
@@ -222,7 +226,7 @@ public class Jobs
 	[InlineData ("Dia_TimesUp", "timesup")]
 	public void EndDialogsShowOverTheBackgroundAndHideTheControls (string method, string dialog)
 	{
-		var host = Started (3);
+		var host = Play.Started (3);
 		Assert.Contains ("(ad) Google Mobile Ads: show an interstitial", host.Run ("call GameDialogs." + method));
 		Assert.True (host[dialog].activeSelf && host["allBG"].activeSelf);
 		Assert.False (host["pause"].activeSelf || host["carBtn"].activeSelf || host["joyStick1"].activeSelf);
@@ -232,7 +236,7 @@ public class Jobs
 	[Fact]
 	public void DialogButtonsLoadTheNextTheSameOrTheMainScene ()
 	{
-		var host = Started (3);
+		var host = Play.Started (3);
 		Assert.Contains ("scene 4 (level2) loaded", host.Run ("click Btn_Next"));
 		host["mainCam"].GetComponent<GameDialogs> ().Btn_Restart ();
 		Assert.True (host["Loading"].activeSelf);
@@ -244,7 +248,7 @@ public class Jobs
 	[Fact]
 	public void TheArrowFacesTheDestinationOfTheSceneAndStage ()
 	{
-		var host = Started (6);
+		var host = Play.Started (6);
 		Assert.Equal (host["des1"].transform.position, host["TargetPod"].transform.rotation.forward);
 		host.Run ("touch whiteRoboot des1Cube");
 		Assert.Equal (host["des2"].transform.position, host["TargetPod"].transform.rotation.forward);
@@ -257,7 +261,7 @@ public class Jobs
 	[Fact]
 	public void FixingTheCraneCompletesTheLevel ()
 	{
-		var host = Started (3);
+		var host = Play.Started (3);
 		Assert.Contains ("(animation) fixAnim plays", host.Run ("click fixCrane"));
 		Assert.True (TimeController.levelCompl);
 		Assert.StartsWith ("no active object", host.Run ("click fixCrane"));
@@ -268,7 +272,7 @@ public class Jobs
 	[Fact]
 	public void TheDiggerBringsThePizzaBoyAndSaltSpaghettiIsLogged ()
 	{
-		var host = Started (3);
+		var host = Play.Started (3);
 		Assert.DoesNotContain ("error", host.Run ("click diggerIcon"));
 		Assert.True (host["pizzaboy"].activeSelf && host["controls"].activeSelf);
 		Assert.False (host["diggerIcon"].activeSelf);
@@ -278,6 +282,6 @@ public class Jobs
 	[Fact]
 	public void TheAndroidBackKeyInALevelGoesToTheLevelSelection ()
 	{
-		Assert.Contains ("scene 2 (LevelSelection) loaded", Started (3, true).Run ("key escape"));
+		Assert.Contains ("scene 2 (LevelSelection) loaded", Play.Started (3, true).Run ("key escape"));
 	}
 }

@@ -27,10 +27,10 @@ public class Rules
 	[Fact]
 	public void TheClockHaltsWhilePausedAndTimesUpFiresOnce ()
 	{
-		var host = Jobs.Started (3);
+		var host = Play.Started (3);
 		host.Run ("click pause");
 		host.Run ("wait 5");
-		Assert.Equal ("199 / 200", Jobs.Text (host, "timegame"));
+		Assert.Equal ("199 / 200", Play.Text (host, "timegame"));
 		host.Run ("click Btn_Resume");
 		host.Run ("wait 200");
 		Assert.True (host["timesup"].activeSelf);
@@ -43,8 +43,8 @@ public class Rules
 	[Fact]
 	public void TouchingACubeASecondTimeDoesNothing ()
 	{
-		var host = Jobs.Started (3);
-		Jobs.LoadBothRobots (host);
+		var host = Play.Started (3);
+		Play.LoadBothRobots (host);
 		Assert.StartsWith ("no contact", host.Run ("touch yellowRoboot des1Cube"));
 		Assert.False (host["des2"].activeSelf);
 	}
@@ -52,7 +52,7 @@ public class Rules
 	[Fact]
 	public void SuccessUnlocksTheNextLevelAndNeverLowersIt ()
 	{
-		var host = Jobs.Started (5);
+		var host = Play.Started (5);
 		host.Run ("call GameDialogs.Dia_Success");
 		Assert.Equal (4, PlayerPrefs.GetInt ("LevelOpen"));
 		host.Run ("load 3");
@@ -65,14 +65,14 @@ public class Rules
 	[Fact]
 	public void PauseHidesTheControlsOfTheCurrentMode ()
 	{
-		var host = Jobs.Started (6);
+		var host = Play.Started (6);
 		host.Run ("click carBtn");
 		host.Run ("click pause");
 		Assert.False (host["carcontrol"].activeSelf || host["robootBtn"].activeSelf);
 		host.Run ("click Btn_Resume");
 		Assert.True (host["carcontrol"].activeSelf && host["robootBtn"].activeSelf);
 		host.Run ("click robootBtn");
-		Jobs.LoadBothRobots (host);
+		Play.LoadBothRobots (host);
 		host.Run ("click pause");
 		Assert.Equal (3, TimeController.buttonEnabling);
 		Assert.False (host["truckControlls"].activeSelf);
@@ -84,8 +84,8 @@ public class Rules
 	[Fact]
 	public void TheLastLevelCanBeWonAndLevelOpenIsCappedAt15 ()
 	{
-		var host = Jobs.Started (17);
-		Jobs.LoadBothRobots (host);
+		var host = Play.Started (17);
+		Play.LoadBothRobots (host);
 		host.Run ("wait 2");
 		Assert.True (host["success"].activeSelf);
 		Assert.Equal (16, PlayerPrefs.GetInt ("LevelOpen"));
@@ -96,8 +96,8 @@ public class Rules
 	[Fact]
 	public void ARestartAfterTheTruckStageStartsAtStageOne ()
 	{
-		var host = Jobs.Started (6);
-		Jobs.LoadBothRobots (host);
+		var host = Play.Started (6);
+		Play.LoadBothRobots (host);
 		host.Run ("click pause");
 		host.Run ("click Btn_Restart");
 		host.Run ("click LSB");
