@@ -49,9 +49,6 @@ public class LevelSelection : MonoBehaviour
     void Start()
     {
         lnumber = 0;
-        // Start runs after Awake, so levelOpen keeps the value read before every PlayerPrefs key
-        // is cleared.
-        PlayerPrefs.DeleteAll();
     if (Application.platform == RuntimePlatform.Android) 
     {
       exitClass = new AndroidJavaClass("com.unity.exitdialog.MainActivity");

@@ -9,7 +9,7 @@ public class Missions : MonoBehaviour {
 	
 	public AudioClip clip;
 	/// <summary>
-	/// Index of the next character to append. Both typing routines share it, and neither
+	/// Index of the next character to append. Both typing routines share it, and each
 	/// StartMissionMessage overload resets it.
 	/// </summary>
 	private int l;
@@ -110,6 +110,10 @@ public class Missions : MonoBehaviour {
 		// time.
 		StopAllCoroutines ();
 		missionTextMesh.gameObject.SetActive (true);
+		// A new message starts from an empty label, and a pending hide of the last one is dropped.
+		CancelInvoke ();
+		missionTextMesh.text = string.Empty;
+		l = 0;
 		// The typing loop only continues while this flag is false, so it must be cleared before
 		// the loop starts.
 		isMissionTyping = false;
@@ -117,6 +121,9 @@ public class Missions : MonoBehaviour {
 	}
 	public void StartMissionMessage(){
 		missionTextMesh.gameObject.SetActive(true);
+		CancelInvoke ();
+		missionTextMesh.text = string.Empty;
+		l = 0;
 		isMissionTyping = false;
 		StartCoroutine (MissionCorutine2 (mission2));
 	}

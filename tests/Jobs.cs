@@ -43,6 +43,8 @@ public class Jobs
 		Assert.False (host["level3"].GetComponent<Button> ().enabled);
 		Assert.True (host["lock3"].activeSelf);
 		Assert.Contains ("(sound) bsound on LevelSelection", host.Run ("click level3"));
+		host.Run ("load 2");
+		Assert.True (host["level2"].GetComponent<Button> ().enabled);
 	}
 
 	[Fact]
@@ -102,6 +104,13 @@ public class Jobs
 		Assert.Equal ("Criminal is Breaking Out his Gang Members", Play.Text (host, "mission"));
 		host.Run ("wait 5");
 		Assert.False (host["mission"].activeSelf);
+		// Asked for before the typed briefing is hidden.
+		host.Run ("load 3");
+		host.Run ("wait 5.5");
+		host.Run ("call Missions.StartMissionMessage");
+		host.Run ("wait 4.2");
+		Assert.True (host["mission"].activeSelf);
+		Assert.Equal ("Criminal is Breaking Out his Gang Members", Play.Text (host, "mission"));
 	}
 
 	[Fact]

@@ -208,6 +208,11 @@ namespace UnityEngine
 			Runner.StartRoutine (this, Later (methodName, time), true);
 		}
 
+		public void CancelInvoke ()
+		{
+			Runner.routines.RemoveAll (r => r.owner == this && r.invoke);
+		}
+
 		IEnumerator Later (string methodName, float time)
 		{
 			yield return new WaitForSeconds (time);
