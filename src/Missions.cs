@@ -12,7 +12,7 @@ public class Missions : MonoBehaviour {
 	/// Index of the next character to append. Both typing routines share it, and each
 	/// StartMissionMessage overload resets it.
 	/// </summary>
-	private int l;
+	private int charIndex;
 	
 	public TextMesh missionTextMesh;
 	
@@ -113,7 +113,7 @@ public class Missions : MonoBehaviour {
 		// A new message starts from an empty label, and a pending hide of the last one is dropped.
 		CancelInvoke ();
 		missionTextMesh.text = string.Empty;
-		l = 0;
+		charIndex = 0;
 		// The typing loop only continues while this flag is false, so it must be cleared before
 		// the loop starts.
 		isMissionTyping = false;
@@ -123,7 +123,7 @@ public class Missions : MonoBehaviour {
 		missionTextMesh.gameObject.SetActive(true);
 		CancelInvoke ();
 		missionTextMesh.text = string.Empty;
-		l = 0;
+		charIndex = 0;
 		isMissionTyping = false;
 		StartCoroutine (MissionCorutine2 (mission2));
 	}
@@ -152,10 +152,10 @@ public class Missions : MonoBehaviour {
 	public void missionOne(string st)
 	{
 		// The bound comes from the argument, but the character is read from mission1.
-		if (l < st.Length) {
+		if (charIndex < st.Length) {
 			
-			missionTextMesh.text = missionTextMesh.text + mission1 [l];
-			l++;
+			missionTextMesh.text = missionTextMesh.text + mission1 [charIndex];
+			charIndex++;
 		} else {
 			isMissionTyping = true;
 			// Runs 2 seconds after the last character.
@@ -164,10 +164,10 @@ public class Missions : MonoBehaviour {
 	}
 	public void missionTwo(string st)
 	{
-		if (l < st.Length) {
+		if (charIndex < st.Length) {
 			
-			missionTextMesh.text = missionTextMesh.text + mission2 [l];
-			l++;
+			missionTextMesh.text = missionTextMesh.text + mission2 [charIndex];
+			charIndex++;
 		} else {
 			isMissionTyping = true;
 			// The second message waits 5 seconds instead of 2.
@@ -178,6 +178,6 @@ public class Missions : MonoBehaviour {
 		// Hides the label and readies it for the next message.
 		missionTextMesh.gameObject.SetActive (false);
 		missionTextMesh.text = string.Empty;
-		l = 0;
+		charIndex = 0;
 	}
 }
