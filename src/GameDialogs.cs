@@ -119,13 +119,13 @@ public void Dia_Failed()
 }
 
     // This function is used at the time of pause has actived
-    public void Dia_Paused(bool a)
+    public void Dia_Paused(bool show)
     {
-        paused.SetActive(a);
-        allBG.SetActive(a);
+        paused.SetActive(show);
+        allBG.SetActive(show);
         // The controls are the inverse of the pause menu: hidden while it shows and restored when
         // it closes.
-        DisableVehControls(!a);
+        DisableVehControls(!show);
     }
 
 
@@ -166,17 +166,17 @@ public void Dia_Failed()
     /// This function contains the controlls of vehicles, which vehicle controlls are needed to display for
     ///   particular level
     /// </summary>
-    public void DisableVehControls(bool a)
+    public void DisableVehControls(bool active)
     {
 		// Scenes 4, 9 and 14 toggle the truck controls.
 		if (Application.loadedLevel == 4 || Application.loadedLevel == 9 || Application.loadedLevel == 14) 
 		{
-			truckControlls.SetActive (a);
+			truckControlls.SetActive (active);
 		}
 
 		// In scenes 6, 11 and 16, once truckPauseCounter is 2, buttonEnabling is forced to 3. This
 		// hides the car and robot buttons and both joysticks. Since 3 matches neither branch
-		// below, only the truck controls follow a.
+		// below, only the truck controls follow active.
 		if(Application.loadedLevel == 6 && CarLoading.truckPauseCounter == 2 ) 
 		{
 			TimeController.buttonEnabling = 3;
@@ -184,7 +184,7 @@ public void Dia_Failed()
 			joyStick1.SetActive (false);
 			joyStick2.SetActive (false);
 			robootConvertButton.SetActive (false);
-			truckControlls.SetActive (a);
+			truckControlls.SetActive (active);
 		
 		}
 
@@ -195,7 +195,7 @@ public void Dia_Failed()
 			joyStick1.SetActive (false);
 			joyStick2.SetActive (false);
 			robootConvertButton.SetActive (false);
-			truckControlls.SetActive (a);
+			truckControlls.SetActive (active);
 		}
 
 		if(Application.loadedLevel == 16 && CarLoading.truckPauseCounter == 2 ) 
@@ -205,7 +205,7 @@ public void Dia_Failed()
 			joyStick1.SetActive (false);
 			joyStick2.SetActive (false);
 			robootConvertButton.SetActive (false);
-			truckControlls.SetActive (a);
+			truckControlls.SetActive (active);
 		}
 
 		// Mode 1 toggles the car-convert button plus the joystick picked by conversionCounter (1
@@ -213,23 +213,23 @@ public void Dia_Failed()
 		// changes nothing here.
 		if (TimeController.buttonEnabling == 1) {
 			
-			carConverButton.SetActive (a);
+			carConverButton.SetActive (active);
 			if (TimeController.conversionCounter == 1) {
 			
-				joyStick1.SetActive (a);
+				joyStick1.SetActive (active);
 				
 			}
 			else if (TimeController.conversionCounter == 2) {
 				
-				joyStick2.SetActive (a);
+				joyStick2.SetActive (active);
 				
 			}
 
 		}
 		else if (TimeController.buttonEnabling == 2) {
 			
-			carControls.SetActive (a);
-			robootConvertButton.SetActive (a);
+			carControls.SetActive (active);
+			robootConvertButton.SetActive (active);
 		
 
 		}
